@@ -44,6 +44,7 @@ public class FacebookConnector
 	private static void OnInitComplete()
 	{
 		FacebookAlreadyInit = true;
+		CallFBPublishInstall();
 		if(IsFacebookAllowed)
 		{
 			FB.Login("email,publish_actions", LoginCallback);

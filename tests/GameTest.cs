@@ -16,7 +16,13 @@ public abstract class GameTest : IDisposable
 {
     protected readonly StringWriter output = new StringWriter();
 
-    static GameTest() { Server.Start("http://127.0.0.1:5081"); }
+    /// <summary>One request first, so that no test waits on the server's own start.</summary>
+    static GameTest()
+    {
+        Server.Start("http://127.0.0.1:5081");
+        Online(true);
+        new HttpClient().GetAsync("http://127.0.0.1:5081/leaderboards/get_records.php").Wait();
+    }
 
     protected GameTest()
     {
@@ -33,7 +39,7 @@ public abstract class GameTest : IDisposable
 
     protected static void Online(bool online)
     {
-        HttpClient.DefaultProxy = WebRequest.DefaultWebProxy = new WebProxy(online ? "http://127.0.0.1:5081" : "http://127.0.0.1:9");
+        HttpClient.DefaultProxy = new WebProxy(online ? "http://127.0.0.1:5081" : "http://127.0.0.1:9");
     }
 
     protected static void Load(string scene, float seconds = 0.6f)

@@ -94,10 +94,11 @@ namespace UnityEngine
             return false;
         }
 
-        /// <summary>One frame: Start, Update, coroutines, LateUpdate, then destroys and the scene load.</summary>
+        /// <summary>One frame: Start, Update, the coroutines started before it, LateUpdate, then destroys and the scene load.</summary>
         public static void Frame()
         {
             Time.time += FrameStep;
+            var coroutines = s_coroutines.ToList();
             var behaviours = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
             foreach (var behaviour in behaviours.Where(b => !b.started).ToList())
             {
@@ -105,7 +106,7 @@ namespace UnityEngine
                 if (Call(behaviour, "Start", null) is IEnumerator routine) StartCoroutine(behaviour, routine);
             }
             behaviours.ForEach(b => Call(b, "Update", null));
-            foreach (var coroutine in s_coroutines.ToList())
+            foreach (var coroutine in coroutines)
             {
                 if (!Resume(coroutine)) s_coroutines.Remove(coroutine);
             }

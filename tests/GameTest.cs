@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -16,9 +17,13 @@ public abstract class GameTest : IDisposable
 {
     protected readonly StringWriter output = new StringWriter();
 
-    /// <summary>One request first, so that no test waits on the server's own start.</summary>
+    /// <summary>
+    /// Threads enough that a request completes while the test runner and a test block theirs, and
+    /// one request first, so that no test waits on the server's own start.
+    /// </summary>
     static GameTest()
     {
+        ThreadPool.SetMinThreads(8, 8);
         Server.Start("http://127.0.0.1:5081");
         Online(true);
         new HttpClient().GetAsync("http://127.0.0.1:5081/leaderboards/get_records.php").Wait();

@@ -70,13 +70,7 @@ public class SessionTimer : MonoBehaviour
 	
 	private void FinishRound()
 	{
-		foreach(var wheel in WheelsController.Instance.Wheels)
-		{
-			foreach(var c in wheel.Circles)
-			{
-				c.DisableCollider();
-			}
-		}
+		WheelsController.Instance.gameObject.SendMessage("DisableCirclesColliders");
 		var score = ScoreController.Instance.Score;
 		ProfileController.Instance.AddRound(score, GlobalSettings.StarScores.Count(s => score >= s));
 		Loader.LoadMainMenu();

@@ -13,6 +13,7 @@ public class FacebookFriendsLeaderboard
 	{
 		FB.API("/app/scores", HttpMethod.GET, (r) =>
 		{
+			if (!string.IsNullOrEmpty(r.Error)) return;
 			onCreated(new FacebookFriendsLeaderboard() { scores = JsonReader.Deserialize<FacebookFriendsScores>(r.Text) });
 		});
 	}

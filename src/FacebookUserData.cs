@@ -28,6 +28,7 @@ public class FacebookUserData
 	{
 		FB.API(id + "?fields=name,picture.width(200),picture.height(200)", HttpMethod.GET, (r) => 
 		{
+			if (!string.IsNullOrEmpty(r.Error)) return;
 			var data = JsonReader.Deserialize<FacebookUserData>(r.Text);
 			onFinish(data);
 		});
@@ -54,7 +55,7 @@ public class FacebookUserData
 					AvatarsCache[id] = tex;
 				}
 				onFinish(tex);
-				for(var i = 0; i < OnTexturesLoadingFinish.Count; i++)
+				for(var i = OnTexturesLoadingFinish.Count - 1; i >= 0; i--)
 				{
 					OnTexturesLoadingFinish[i](tex);
 				}
@@ -65,16 +66,18 @@ public class FacebookUserData
 			if(AvatarsCache[id] == null)
 			{
 				var idCopy = id;
-				OnTexturesLoadingFinish.Add( 
-				(tex) => 
+				Action<Texture2D> queued = null;
+				queued = (tex) => 
 				{
 					// Queued callbacks fire on every finished download, so this matches the
-					// texture against this id's cached one.
+					// texture against this id's cached one, and leaves the queue once it has.
 					if(tex == AvatarsCache[idCopy])
 					{
+						OnTexturesLoadingFinish.Remove(queued);
 						onFinish(tex);
 					}
-				});
+				};
+				OnTexturesLoadingFinish.Add(queued);
 			}
 			else
 			{

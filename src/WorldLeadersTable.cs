@@ -35,9 +35,9 @@ public class WorldLeadersTable
 	public static WorldLeadersTable Create(MonoBehaviour behaviour)
 	{
 		WebRequest request = WebRequest.Create(URL);
-		WebResponse response = request.GetResponse();
+		using WebResponse response = request.GetResponse();
 		Stream dataStream = response.GetResponseStream();		
-		StreamReader reader = new StreamReader(dataStream);
+		using StreamReader reader = new StreamReader(dataStream);
 		string responseFromServer = reader.ReadToEnd();
 		reader.Close();
 		response.Close();
@@ -92,6 +92,11 @@ public class WorldLeadersTable
 	{
         WWW www = new WWW(URL);
         yield return www;
+		if (!string.IsNullOrEmpty(www.error))
+		{
+			onCreaded(null);
+			yield break;
+		}
 		var result = JsonReader.Deserialize<WorldLeadersTable>(www.text);
 		PrepareTableToUsing(behaviour, result);
 		onCreaded(result);

@@ -55,6 +55,17 @@ public class HighScoresTests : GameTest
     }
 
     [Fact]
+    public void WorldTableThatFailsToLoadLeavesThePageEmptyWithoutError()
+    {
+        Load("high_scores");
+        Online(false);
+        Do("click Facebook", "wait 0.5", "slide Slider 1");
+        Assert.True(Screen.WorldNormal.activeSelf);
+        Assert.Equal("", Screen.WorldNames[0].text);
+        Assert.DoesNotContain("error:", output.ToString());
+    }
+
+    [Fact]
     public void BackReturnsToMenu()
     {
         Load("high_scores");

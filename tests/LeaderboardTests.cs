@@ -30,4 +30,14 @@ public class LeaderboardTests : GameTest
         Assert.Same(first, second);
         Assert.Same(first, FacebookUserData.AvatarsCache["1003"]);
     }
+
+    [Fact]
+    public void AvatarOfAUserFacebookDoesNotKnowIsNeverHandedOn()
+    {
+        Load("main_menu", 0.1f);
+        var called = false;
+        new FacebookFriendsScoresUser { id = "0" }.GetAvatarAsync(Get<MainMenu>("MainMenu"), t => called = true);
+        Do("wait 0.2");
+        Assert.False(called);
+    }
 }

@@ -140,7 +140,7 @@ public partial class WheelsController : MonoBehaviour
 		get;
 		set;
 	}
-	private int PrevCircleNumber
+	private int PrevWheelNumber
 	{
 		get;
 		set;
@@ -532,7 +532,7 @@ public partial class WheelsController : MonoBehaviour
 		if(FireStarted)
 		{
 			FireStarted = false;
-			PrevCircleNumber = Array.IndexOf(Instance.Wheels, ActiveWheel);
+			PrevWheelNumber = Array.IndexOf(Instance.Wheels, ActiveWheel);
 			ActiveWheel = null;
 			JustFinishedFire = true;
 			TryToFire();
@@ -594,7 +594,7 @@ public partial class WheelsController : MonoBehaviour
 				{
 					ScoreController.Instance.Notify(InGameEvents.OnTrippleStrike, 0);
 				}
-				if(JustFinishedFire && PrevCircleNumber == wheel){
+				if(JustFinishedFire && PrevWheelNumber == wheel){
 					ScoreController.Instance.Notify(InGameEvents.OnLuckyStrike, 0);
 				}
 				StartFire(Wheels[wheel]);

@@ -98,7 +98,7 @@ public class HighScoresController : MonoBehaviour
     
     public UISlider ScoreSwitcher { get { return m_scoreSwitcher; } }
     
-    public float GurrentSwitcherPos
+    public float CurrentSwitcherPos
     {
         get { return m_scoreSwitcher.value; }
     }

@@ -217,8 +217,8 @@ public partial class WheelsController : MonoBehaviour
 		{
 			Wheels[i].transform.localEulerAngles = Vector3.zero;
 		}
-		ForeschCircles((Circle c) => {SetStertColor(c);});
-		ForeschCircles((Circle c) => {c.SelfSprite.color = c.SelfColor;});
+		ForeachCircles((Circle c) => {SetStertColor(c);});
+		ForeachCircles((Circle c) => {c.SelfSprite.color = c.SelfColor;});
 	}
 	
 	/// <summary>
@@ -381,7 +381,7 @@ public partial class WheelsController : MonoBehaviour
 			CallFunc.Create(new System.Action(() => {EnableCirclesColliders();}))));
 	}
 	
-	private void ForeschCircles(Action<Circle> circleHandler)
+	private void ForeachCircles(Action<Circle> circleHandler)
 	{
 		Wheel currentWheel = null;
 		for(var i = 0; i < Wheels.Length; i++)
@@ -396,17 +396,17 @@ public partial class WheelsController : MonoBehaviour
 	
 	private void DisableCirclesColliders()
 	{
-		ForeschCircles((Circle c) => {c.DisableCollider();});
+		ForeachCircles((Circle c) => {c.DisableCollider();});
 	}
 	
 	private void EnableCirclesColliders()
 	{
-		ForeschCircles((Circle c) => {c.EnableCollider();});
+		ForeachCircles((Circle c) => {c.EnableCollider();});
 	}
 	
 	public void HideColors()
 	{
-		ForeschCircles((Circle c) => {c.SelfSprite.color = GlobalSettings.DefaultCircleColor;});
+		ForeachCircles((Circle c) => {c.SelfSprite.color = GlobalSettings.DefaultCircleColor;});
 		for(var i = 0; i < WaitingBuffer.Instance.Count; i++)
 		{
 			WaitingBuffer.Instance.Circles[i].SelfSprite.color = GlobalSettings.DefaultCircleColor;
@@ -415,7 +415,7 @@ public partial class WheelsController : MonoBehaviour
 	
 	public void ShowColors()
 	{
-		ForeschCircles((Circle c) => {c.SelfSprite.color = c.SelfColor;});
+		ForeachCircles((Circle c) => {c.SelfSprite.color = c.SelfColor;});
 		for(var i = 0; i < WaitingBuffer.Instance.Count; i++)
 		{
 			WaitingBuffer.Instance.Circles[i].SelfSprite.color = WaitingBuffer.Instance.Circles[i].SelfColor;

@@ -217,7 +217,7 @@ public partial class WheelsController : MonoBehaviour
 		{
 			Wheels[i].transform.localEulerAngles = Vector3.zero;
 		}
-		ForeachCircles((Circle c) => {SetStertColor(c);});
+		ForeachCircles((Circle c) => {SetStartColor(c);});
 		ForeachCircles((Circle c) => {c.SelfSprite.color = c.SelfColor;});
 	}
 	
@@ -251,7 +251,7 @@ public partial class WheelsController : MonoBehaviour
 	/// Splits a wheel's circles into three equal runs of the default colours; with 12 circles,
 	/// indices 0-3, 4-7 and 8-11.
 	/// </summary>
-	private void SetStertColor(Circle c)
+	private void SetStartColor(Circle c)
 	{
 		if(c.SelfWhell.IndexOf(c) < c.SelfWhell.Circles.Length / 3)
 		{

@@ -26,7 +26,7 @@ public class Circle : MonoBehaviour
 	/// <summary>
 	/// Null for a circle of the waiting buffer.
 	/// </summary>
-	public Wheel SelfWhell
+	public Wheel SelfWheel
 	{
 		get{return transform.parent.GetComponent<Wheel>();}
 	}

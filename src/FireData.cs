@@ -31,7 +31,7 @@ public class FireData
 				if(Next != null)
 				{
 					CurrentCircleIndex++;
-					Next.Prepare(m_circle.SelfWhell.Circles[CurrentCircleIndex]);
+					Next.Prepare(m_circle.SelfWheel.Circles[CurrentCircleIndex]);
 					Next.Apply();
 				}
 				else

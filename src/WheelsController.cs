@@ -253,11 +253,11 @@ public partial class WheelsController : MonoBehaviour
 	/// </summary>
 	private void SetStartColor(Circle c)
 	{
-		if(c.SelfWhell.IndexOf(c) < c.SelfWhell.Circles.Length / 3)
+		if(c.SelfWheel.IndexOf(c) < c.SelfWheel.Circles.Length / 3)
 		{
 			c.SelfColor = DifficultyMode.Default.Colors[0];
 		}
-		else if(c.SelfWhell.IndexOf(c) < c.SelfWhell.Circles.Length * 2 / 3)
+		else if(c.SelfWheel.IndexOf(c) < c.SelfWheel.Circles.Length * 2 / 3)
 		{
 			c.SelfColor = DifficultyMode.Default.Colors[1];
 		}
@@ -277,7 +277,7 @@ public partial class WheelsController : MonoBehaviour
 		{			
 			DragStarted = true;
 			ActiveCircle = c;
-			ActiveWheel = c.SelfWhell;
+			ActiveWheel = c.SelfWheel;
 			PrevDragAngleWithSound = ActiveWheel.SelfTransform.localEulerAngles;
 			Vector2 touchPositionInWorld = m_currentUICamera.ScreenToWorldPoint((Vector2)UICamera.lastTouchPosition);
 			WheelStartAngle = ActiveWheel.SelfTransform.localEulerAngles.z + GetAngleC(touchPositionInWorld, Vector2.up, Vector2.zero);
@@ -438,7 +438,7 @@ public partial class WheelsController : MonoBehaviour
 	{
 		PlayClickSound();
 		ActiveCircle = c;
-		ActiveWheel = c.SelfWhell;
+		ActiveWheel = c.SelfWheel;
 		StepStarted = true;
 		PrepareStep();
 		DisableCirclesColliders();

@@ -17,7 +17,7 @@ public class SessionTimer : MonoBehaviour
 	[SerializeField]
 	private AudioSource m_timerSound;
 	[SerializeField]
-	private UILabel m_labelRemining;
+	private UILabel m_labelRemaining;
 	[SerializeField]
 	private bool m_muteTimer = false;
 	
@@ -34,7 +34,7 @@ public class SessionTimer : MonoBehaviour
 	/// <summary>
 	/// Whole seconds left, rounded up.
 	/// </summary>
-	public int Remining
+	public int Remaining
 	{
 		get{return Mathf.CeilToInt(m_time);}
 	}
@@ -43,7 +43,7 @@ public class SessionTimer : MonoBehaviour
 	{
 		Instance = this;
 		m_time = GlobalSettings.RoundDuration;
-		m_labelRemining.text = Remining.ToString();
+		m_labelRemaining.text = Remaining.ToString();
 	}
 	
 	/// <summary>
@@ -55,10 +55,10 @@ public class SessionTimer : MonoBehaviour
 		{
 			return;
 		}
-		var before = Remining;
+		var before = Remaining;
 		m_time -= Time.deltaTime;
-		m_labelRemining.text = Remining.ToString();
-		if(Remining != before && Remining <= GlobalSettings.TimerSoundSeconds && !MuteTimer)
+		m_labelRemaining.text = Remaining.ToString();
+		if(Remaining != before && Remaining <= GlobalSettings.TimerSoundSeconds && !MuteTimer)
 		{
 			TimerSound.Play();
 		}

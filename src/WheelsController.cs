@@ -561,15 +561,15 @@ public partial class WheelsController : MonoBehaviour
 	{		
 		if(ActiveWheel == Wheels[0])
 		{
-			ScoreController.Instance.Notify(InGameEvents.OnFireLittleWheel, SessionTimer.Instance.Remining);
+			ScoreController.Instance.Notify(InGameEvents.OnFireLittleWheel, SessionTimer.Instance.Remaining);
 		}
 		else if(ActiveWheel == Wheels[1])
 		{
-			ScoreController.Instance.Notify(InGameEvents.OnFireMiddleWheel, SessionTimer.Instance.Remining);
+			ScoreController.Instance.Notify(InGameEvents.OnFireMiddleWheel, SessionTimer.Instance.Remaining);
 		}
 		else
 		{
-			ScoreController.Instance.Notify(InGameEvents.OnFireLargeWheel, SessionTimer.Instance.Remining);
+			ScoreController.Instance.Notify(InGameEvents.OnFireLargeWheel, SessionTimer.Instance.Remaining);
 		}
 		FireData.CurrentCircleIndex = 0;
 		PrepareFire();

@@ -52,7 +52,7 @@ public static class Scenes
         var wheels = new[] { Wheel(root, "little", 6, 0.8f), Wheel(root, "middle", 9, 0.9f), Wheel(root, "large", 12, 1.0f) };
         var buffer = New("WaitingBuffer", root);
         Add<WaitingBuffer>(buffer, "m_circles", new[] { Circle(buffer, "buffer0", 1.2f), Circle(buffer, "buffer1", 0.9f), Circle(buffer, "buffer2", 0.7f) });
-        Add<SessionTimer>(New("SessionTimer", root), "m_timerSound", Sound(root, "TimerSound", 0.9f), "m_labelRemining", Label(root, "Time", ""));
+        Add<SessionTimer>(New("SessionTimer", root), "m_timerSound", Sound(root, "TimerSound", 0.9f), "m_labelRemaining", Label(root, "Time", ""));
         Add<ScoreController>(New("ScoreController", root), "m_labelScore", Label(root, "Score", ""));
         Add<WheelsController>(root, "m_wheels", wheels, "m_currentUICamera", New("Camera", root).AddComponent<Camera>(),
             "m_clickSound", Sound(root, "ClickSound", 0.2f), "m_fireSound", Sound(root, "FireSound", 0.8f), "m_tikSound", Sound(root, "TikSound", 0.05f));

@@ -59,7 +59,7 @@ public class RoundTests : GameTest
         WaitingBuffer.Instance.Circles[0].SelfColor = s_palette[0];
         Do("click middle0", "wait 0.5");
         Assert.Contains("sound FireSound", output.ToString());
-        var expected = GlobalSettings.ScoreRules.PerMiddleWheel + GlobalSettings.ScoreRules.PerLeftSecond * SessionTimer.Instance.Remining;
+        var expected = GlobalSettings.ScoreRules.PerMiddleWheel + GlobalSettings.ScoreRules.PerLeftSecond * SessionTimer.Instance.Remaining;
         Assert.InRange(Score, expected, expected + GlobalSettings.ScoreRules.PerLeftSecond);
         Assert.True(Round.FireStarted);
         Do("wait 3");
@@ -98,7 +98,7 @@ public class RoundTests : GameTest
         Paint(0, s_palette[0]);
         Round.TryToFire();
         Do("wait 2.5");
-        var perFire = GlobalSettings.ScoreRules.PerLittleWheel + GlobalSettings.ScoreRules.PerLeftSecond * SessionTimer.Instance.Remining;
+        var perFire = GlobalSettings.ScoreRules.PerLittleWheel + GlobalSettings.ScoreRules.PerLeftSecond * SessionTimer.Instance.Remaining;
         Assert.InRange(Score - GlobalSettings.ScoreRules.PerLuckyStrike, 2 * perFire, 2 * perFire + 10);
     }
 

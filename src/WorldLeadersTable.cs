@@ -88,17 +88,17 @@ public class WorldLeadersTable
 		}
 	}
 	
-	public static IEnumerator CreateAsync(MonoBehaviour behaviour, Action<WorldLeadersTable> onCreaded)
+	public static IEnumerator CreateAsync(MonoBehaviour behaviour, Action<WorldLeadersTable> onCreated)
 	{
         WWW www = new WWW(URL);
         yield return www;
 		if (!string.IsNullOrEmpty(www.error))
 		{
-			onCreaded(null);
+			onCreated(null);
 			yield break;
 		}
 		var result = JsonReader.Deserialize<WorldLeadersTable>(www.text);
 		PrepareTableToUsing(behaviour, result);
-		onCreaded(result);
+		onCreated(result);
 	}
 }

@@ -9,7 +9,7 @@ public class FacebookFriendsScores
 }
 
 [Serializable]
-public class FacebookFriendsScoreAapplication
+public class FacebookFriendsScoreApplication
 {
 	public string name = string.Empty;
 	/// <summary>
@@ -25,7 +25,7 @@ public class FacebookFriendsScoresDataItem
 {
 	public FacebookFriendsScoresUser user;
 	public int score;
-	public FacebookFriendsScoreAapplication application;
+	public FacebookFriendsScoreApplication application;
 }
 
 [Serializable]

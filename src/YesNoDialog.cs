@@ -79,13 +79,13 @@ public class YesNoDialog : MonoBehaviour
 	/// <summary>
 	/// No handler is added with +=, but yes is assigned and replaces any handler already set.
 	/// </summary>
-	public static YesNoDialog Load(Transform parent, string message, Action onButtonNo, Action OnButtonYes)
+	public static YesNoDialog Load(Transform parent, string message, Action onButtonNo, Action onButtonYes)
 	{
 		YesNoDialog yesNoDialog = (Instantiate(Resources.Load("yes_no_dialog")) as GameObject).GetComponent<YesNoDialog>();
 		yesNoDialog.transform.parent = parent;
 		yesNoDialog.MessageText = message;
 		yesNoDialog.OnButtonNo += onButtonNo;
-		yesNoDialog.OnButtonYes = OnButtonYes;
+		yesNoDialog.OnButtonYes = onButtonYes;
 		return yesNoDialog;
 	}
 }

@@ -187,13 +187,13 @@ public partial class WheelsController : MonoBehaviour
 			DisableCirclesColliders();
 			RunAction(Sequence.Create(
 				Nop.Create(GlobalSettings.SingleActionDuration),
-				CallFunc.Create(new System.Action(() => {EnableCirclesColliders();}))));
+				CallFunc.Create(() => {EnableCirclesColliders();})));
 			break;
 		case InGameEvents.OnUnholdCircle:
 			DisableCirclesColliders();
 			RunAction(Sequence.Create(
 				Nop.Create(GlobalSettings.SingleActionDuration),				
-				CallFunc.Create(new System.Action(() => {EnableCirclesColliders();}))));
+				CallFunc.Create(() => {EnableCirclesColliders();})));
 			break;
 		// The fire animation has ended, so input is re-enabled before checking whether another
 		// wheel can fire.
@@ -279,7 +279,7 @@ public partial class WheelsController : MonoBehaviour
 			ActiveCircle = c;
 			ActiveWheel = c.SelfWheel;
 			PrevDragAngleWithSound = ActiveWheel.SelfTransform.localEulerAngles;
-			Vector2 touchPositionInWorld = m_currentUICamera.ScreenToWorldPoint((Vector2)UICamera.lastTouchPosition);
+			Vector2 touchPositionInWorld = m_currentUICamera.ScreenToWorldPoint(UICamera.lastTouchPosition);
 			WheelStartAngle = ActiveWheel.SelfTransform.localEulerAngles.z + GetAngleC(touchPositionInWorld, Vector2.up, Vector2.zero);
 		}
 	}
@@ -313,7 +313,7 @@ public partial class WheelsController : MonoBehaviour
 	{
 		if(DragStarted)
 		{
-			Vector2 touchPositionInWorld = m_currentUICamera.ScreenToWorldPoint((Vector2)UICamera.lastTouchPosition);
+			Vector2 touchPositionInWorld = m_currentUICamera.ScreenToWorldPoint(UICamera.lastTouchPosition);
 			float angle = GetAngleC(touchPositionInWorld, Vector2.up, Vector2.zero);
 			// A touch at the wheel centre yields NaN; skipping it keeps the last valid rotation.
 			if(!float.IsNaN(angle))
@@ -376,9 +376,9 @@ public partial class WheelsController : MonoBehaviour
 		DisableCirclesColliders();
 		w.RunAction(Sequence.Create(
 			LocalRotateTo.Create(GlobalSettings.SingleActionDuration, rotation),
-			CallFunc.Create(new System.Action(() => {NormalizationStarted = false;})),
-			CallFunc.Create(new System.Action(() => {ActiveWheel = null;})),
-			CallFunc.Create(new System.Action(() => {EnableCirclesColliders();}))));
+			CallFunc.Create(() => {NormalizationStarted = false;}),
+			CallFunc.Create(() => {ActiveWheel = null;}),
+			CallFunc.Create(() => {EnableCirclesColliders();})));
 	}
 	
 	private void ForeachCircles(Action<Circle> circleHandler)
@@ -448,7 +448,7 @@ public partial class WheelsController : MonoBehaviour
 		}
 		else
 		{
-			c.PlayDestroyAnimation(new EventDelegate.Callback(ApplyStep));
+			c.PlayDestroyAnimation(ApplyStep);
 		}
 	}
 	
@@ -482,7 +482,7 @@ public partial class WheelsController : MonoBehaviour
 	{
 		c.Show();
 		c.UpdateSpriteSize();
-		c.PlayCreateAnimation(new EventDelegate.Callback(() => {StepDataCounter--;}));
+		c.PlayCreateAnimation(() => {StepDataCounter--;});
 	}
 	
 	private void UpdateCircleSize(Circle c)
@@ -519,7 +519,7 @@ public partial class WheelsController : MonoBehaviour
 			DisableCirclesColliders();
 			RunAction(Sequence.Create(
 				Nop.Create(GlobalSettings.SingleActionDuration),
-				CallFunc.Create(new System.Action(() => {MakeFire();}))));
+				CallFunc.Create(() => {MakeFire();})));
 		}
 	}
 	

@@ -329,7 +329,7 @@ public class HighScoresController : MonoBehaviour
     
     public void LoadMainMenu()
     {
-        Application.LoadLevel("main_menu");
+        Application.LoadLevel(Loader.MAIN_MENU_SCREEN_NAME);
     }
     
     public void OnSliderChange()
